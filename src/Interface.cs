@@ -95,6 +95,7 @@ public static class Interface
 		Inited = true;
 				
 		BannerShow = GetBannerFromFile ();
+		SetBundleFromFile ();
 		
 		float minSide = Mathf.Min(Screen.width, Screen.height);
 		

@@ -63,7 +63,7 @@ public class PlayerWarplane : Warplane
             moveDown = false;
             moveUp = true;
         }
-        else
+        else if (!Input.GetKey(KeyCode.LeftControl))
         {
             moveUp = false;
         }
@@ -73,7 +73,7 @@ public class PlayerWarplane : Warplane
             moveUp = false;
             moveDown = true;
         }
-        else
+        else if (!Input.GetKey(KeyCode.LeftShift))
         {
             moveDown = false;
         }

@@ -1,0 +1,33 @@
+// Test helpers: a fresh engine with the example's levels, and what the last frame drew.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Game
+{
+    public static void Load(int level)
+    {
+        Host.Reset();
+        Levels.Register();
+        Host.LoadLevel(level);
+        Host.Frames(1);
+    }
+
+    public static Host.Drawn Drawn(string text)
+    {
+        return Host.Screen.FirstOrDefault(d => d.text == text);
+    }
+
+    public static void ClickOn(string text)
+    {
+        Rect r = Drawn(text).rect;
+        Host.Click(r.x + r.width / 2, r.y + r.height / 2);
+    }
+
+    public static T Find<T>(string name) where T : Component
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+}
