@@ -99,7 +99,7 @@ namespace UnityEngine
         static float Wrap(float a)
         {
             a %= 360;
-            return a < 0 ? a + 360 : a;
+            return a < 0 ? a + 360 : a + 0f;
         }
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
