@@ -31,3 +31,28 @@ public static class Game
         return GameObject.Find(name).GetComponent<T>();
     }
 }
+
+public static class Files
+{
+    // Runs a step with one Resources file replaced (null: removed), then puts it back.
+    public static void With(string name, string text, System.Action step)
+    {
+        string path = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", name);
+        string old = System.IO.File.ReadAllText(path);
+        try
+        {
+            System.IO.File.Delete(path);
+            if (text != null)
+            {
+                System.IO.File.WriteAllText(path, text);
+            }
+            step();
+        }
+        finally
+        {
+            System.IO.File.WriteAllText(path, old);
+            Host.Reset();
+            Interface.Reinit();
+        }
+    }
+}
