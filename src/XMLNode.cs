@@ -49,10 +49,14 @@ public class XMLNode: Hashtable
 					list = (XMLNodeList) (o as ArrayList);
 					next = true;
 				}
+				else if (o is XMLNode)
+				{
+					node = (XMLNode) o;
+				}
 				else
 				{
-					// Any value that is neither a list nor reached by index ends the walk at once,
-					// even if path segments remain.
+					// Any other value (a string) ends the walk at once, even if path segments
+					// remain.
 					return o;
 				}
 			}

@@ -26,6 +26,11 @@ public static class Game
         Host.Click(r.x + r.width / 2, r.y + r.height / 2);
     }
 
+    public static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
+    }
+
     public static T Find<T>(string name) where T : Component
     {
         return GameObject.Find(name).GetComponent<T>();
