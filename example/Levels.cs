@@ -90,7 +90,7 @@ public static class Levels
         }
         Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(4000, 1, 4000));
         MainCamera(plane.transform);
-        Interface(1);
+        AddInterface(1);
     }
 
     public static void Match()
@@ -108,7 +108,7 @@ public static class Levels
         controller.RedTeamBuildings = new Transform[] { Building("RedBuilding", new Vector3(50, 30, 300), controller) };
         controller.BlueTeamBuildings = new Transform[] { Building("BlueBuilding", new Vector3(-50, 30, 300), controller) };
         Box("Ground", new Vector3(0, -0.5f, 300), new Vector3(4000, 1, 4000));
-        Interface(2);
+        AddInterface(2);
     }
 
     static void Fit(PlayerWarplane warplane)
@@ -157,7 +157,7 @@ public static class Levels
         return follow;
     }
 
-    static void Interface(int levelNumber)
+    static void AddInterface(int levelNumber)
     {
         GameObject salut = new GameObject("Salut");
         salut.AddComponent<SpriteRenderer>();

@@ -35,7 +35,7 @@ public static class Program
             }
             catch (Exception e)
             {
-                Console.WriteLine("exception: " + e);
+                Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
             }
         }
     }
