@@ -21,6 +21,7 @@ public static class Program
         }
         Levels.Register();
         Host.LoadLevel(0);
+        Host.Frames(1);
 
         string line;
         while ((line = Console.ReadLine()) != null)

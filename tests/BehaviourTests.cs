@@ -1,4 +1,4 @@
-// Jobs 17 to 26: behaviours that no example level uses, each in a small scene of its own.
+// Behaviours that no example level uses, each in a small scene of its own.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 1 to 3 on the example's level 1: fly, fire rockets, collect targets; then the flight rules.
+// The example's level 1: fly, fire rockets, collect targets; then the flight rules.
 using UnityEngine;
 using Xunit;
 

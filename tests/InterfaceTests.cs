@@ -1,4 +1,4 @@
-// Jobs 4 to 11: the flight level's interface, sound, language, interface base, social buttons, fade.
+// The flight level's interface, sound, language, interface base, social buttons, fade.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 12 to 16 on the example's levels 0 and 2: host, join, the match, network planes, buildings.
+// The example's levels 0 and 2: host, join, the match, network planes, buildings.
 using System.Linq;
 using UnityEngine;
 using Xunit;
