@@ -303,7 +303,7 @@ public static class Interface
 		foreach(Touch touch in Input.touches)
 		{
 			if (touch.position.x >= rect.x && touch.position.x <= rect.x + rect.width)
-				if (touch.position.y >= fullScreen.height-rect.y-rect.height && touch.position.y <= fullScreen.height-rect.y)
+				if (touch.position.y >= Screen.height-rect.y-rect.height && touch.position.y <= Screen.height-rect.y)
 					return true;
 		}
 		

@@ -224,12 +224,12 @@ public class ParentInterface : MonoBehaviour {
 		                            Interface.defaultButtonSizeY);
 
 		leftBottomButton = new Rect (10,
-		                             fullScreen.height - Interface.defaultButtonSizeX - 10,
+		                             fullScreen.height - Interface.defaultButtonSizeY - 10,
 		                             Interface.defaultButtonSizeX,
 		                             Interface.defaultButtonSizeY);
 		
 		rightBottomButton = new Rect (fullScreen.width - Interface.defaultButtonSizeX - 10,
-		                              fullScreen.height - Interface.defaultButtonSizeX - 10,
+		                              fullScreen.height - Interface.defaultButtonSizeY - 10,
 		                              Interface.defaultButtonSizeX,
 		                              Interface.defaultButtonSizeY);
 

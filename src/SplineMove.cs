@@ -22,6 +22,7 @@ public class SplineMove : MonoBehaviour
     private float timer = 0;
 
     bool isPreviewEnabled;
+    bool isPreviewPlaced;
     public GameObject spherePrefab;
     public bool displayPreview;
 
@@ -103,14 +104,15 @@ public class SplineMove : MonoBehaviour
         if (isPreviewEnabled)
         {
             //расставляем сферы по безеру только если позиция цели изменилась
-            if (targetPos != targetLastPosition)
+            // and on the first frame after ShowPreview
+            if (targetPos != targetLastPosition || !isPreviewPlaced)
             {
+                isPreviewPlaced = true;
                 for (int i = 0; i < spheres.Length; i++)
                 {
-                    // Length/10 is integer division: with 40 spheres the divisor is 4, so t =
-                    // i*0.025 runs from 0 to 0.975 and the last sphere sits just short of the
-                    // target.
-                    spheres[i].transform.position = curve.GetPoint(i*0.1f/(spheres.Length/10));
+                    // Example: with 40 spheres the divisor is 4, so t = i*0.025 runs from 0 to
+                    // 0.975 and the last sphere sits just short of the target.
+                    spheres[i].transform.position = curve.GetPoint(i*0.1f/(spheres.Length/10f));
                 }
             }
             // Refreshed only while the preview is on; with it off, targetLastPosition keeps its
@@ -151,6 +153,7 @@ public class SplineMove : MonoBehaviour
             }
         }
         isPreviewEnabled = true;
+        isPreviewPlaced = false;
 
     }
 

@@ -255,7 +255,7 @@ public class Warplane : MonoBehaviour {
 
         // Below 605 the sensors tilt the nose about local x at 20 degrees per second, one way for
         // a rear-only contact and the other way for a front-only or upFront contact. While
-        // airborne the plane also moves along local y by gravity units per second.
+        // airborne the plane also sinks along local y by gravity units per second.
         if (speed < 605)
         {
             if (!frontSensor && rearSensor)
@@ -272,7 +272,7 @@ public class Warplane : MonoBehaviour {
             }
             if (!onGround)
             {
-                tform.Translate(0, gravity * Time.deltaTime, 0);
+                tform.Translate(0, -gravity * Time.deltaTime, 0);
             }
         }
     }

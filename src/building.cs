@@ -53,7 +53,7 @@ public class building : MonoBehaviour
         if (currentHealth <= 0)
         {
             if(SoundPlayer.Enabled)
-                audio.PlayOneShot(crash);
+                AudioSource.PlayClipAtPoint(crash, transform.position);
             Destroy(gameObject);
         }
         else

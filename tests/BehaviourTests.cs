@@ -150,7 +150,7 @@ public class BehaviourTests
         SplineMove spline = Make<SplineMove>("Launcher");
         spline.target = new GameObject("Goal").transform;
         spline.target.position = new Vector3(10, 0, 0);
-        spline.SpheresCount = 10;
+        spline.SpheresCount = 15;
         spline.displayPreview = preview;
         spline.spherePrefab = new GameObject("Sphere");
         Host.MarkPrefab(spline.spherePrefab);
@@ -164,15 +164,17 @@ public class BehaviourTests
         SplineMove spline = Spline(0, true);
         Assert.Equal(new Vector3(5, 2.5f, 0), spline.curve.GetPoint(0.5f));
         GameObject[] spheres = GameObject.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => g.name == "Sphere(Clone)").ToArray();
-        Assert.Equal(10, spheres.Length);
+        Assert.Equal(15, spheres.Length);
         Assert.All(spheres, s => Assert.Equal(new Vector3(-9999, -9999, -9999), s.transform.position));
         spline.ShowPreview();
+        Host.Frames(1);
+        Game.Near(spline.curve.GetPoint(14 / 15f), spheres[14].transform.position);
         spline.target.position = new Vector3(20, 0, 0);
         Host.Frames(1);
         Assert.Equal(new Vector3(10, 5, 0), spline.curve.GetPoint(0.5f));
-        Assert.Equal(spline.curve.GetPoint(0.5f), spheres[5].transform.position);
+        Game.Near(spline.curve.GetPoint(14 / 15f), spheres[14].transform.position);
         spline.HidePreview();
-        Assert.Equal(new Vector3(-9999, -9999, -9999), spheres[5].transform.position);
+        Assert.Equal(new Vector3(-9999, -9999, -9999), spheres[14].transform.position);
         Assert.Equal(40, Spline(5, false).SpheresCount);
     }
 

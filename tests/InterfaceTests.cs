@@ -265,7 +265,7 @@ public class InterfaceTests
         Host.Click(230, 220);
         Assert.True(scene.parted);
         Assert.False(scene.repeat);
-        Host.SetTouches(new Touch { position = new Vector2(620, 405 - 120) });
+        Host.SetTouches(new Touch { position = new Vector2(620, 480 - 120) });
         Host.Frames(1);
         Assert.True(scene.repeat);
         Host.SetTouches();

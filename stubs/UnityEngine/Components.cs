@@ -23,6 +23,15 @@ namespace UnityEngine
             if (Audible && clip != null)
                 Host.Print("speaker: " + clip.name);
         }
+
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            GameObject go = new GameObject("One shot audio");
+            go.transform.position = position;
+            go.AddComponent<AudioSource>().PlayOneShot(clip);
+            // Stand-in clips have no length: the object goes at the end of the frame.
+            Destroy(go);
+        }
     }
 
     public class Camera : Behaviour
