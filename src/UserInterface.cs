@@ -203,9 +203,9 @@ public class UserInterface : ParentInterface
             for (int i = 0; i < count; i++)
             {
                 GameObject salutSpriteObject = (GameObject)Instantiate(salutPrefab);
-                SalutSprite sballon = salutSpriteObject.GetComponent<SalutSprite>();
-                sballon.sprites = salut.ToArray();
-                sballon.delay = UnityEngine.Random.Range(0.015f, 0.03f);
+                SalutSprite salutSprite = salutSpriteObject.GetComponent<SalutSprite>();
+                salutSprite.sprites = salut.ToArray();
+                salutSprite.delay = UnityEngine.Random.Range(0.015f, 0.03f);
             }
 
             lastTime = Time.realtimeSinceStartup;

@@ -60,14 +60,14 @@ public class building : MonoBehaviour
         {
             if (SoundPlayer.Enabled)
                 audio.PlayOneShot(dmg);
-            // Example: with health 4 and one hit, var is 0.75, so green scales to 0.75 at x 1.25
-            // and red to 0.25 at x -3.75.
-            float var = ((float)currentHealth)/health;
+            // Example: with health 4 and one hit, healthPart is 0.75, so green scales to 0.75 at
+            // x 1.25 and red to 0.25 at x -3.75.
+            float healthPart = ((float)currentHealth)/health;
 
-            HBGreen.localScale = new Vector3(HBGreen.localScale.x, HBGreen.localScale.y, var);
-            HBGreen.localPosition = new Vector3((1- var)*5, HBGreen.localPosition.y, HBGreen.localPosition.z);
-            HBRed.localScale = new Vector3(HBRed.localScale.x, HBRed.localScale.y, 1-var);
-            HBRed.localPosition = new Vector3(-5+(1 - var) * 5, HBRed.localPosition.y , HBRed.localPosition.z);
+            HBGreen.localScale = new Vector3(HBGreen.localScale.x, HBGreen.localScale.y, healthPart);
+            HBGreen.localPosition = new Vector3((1- healthPart)*5, HBGreen.localPosition.y, HBGreen.localPosition.z);
+            HBRed.localScale = new Vector3(HBRed.localScale.x, HBRed.localScale.y, 1-healthPart);
+            HBRed.localPosition = new Vector3(-5+(1 - healthPart) * 5, HBRed.localPosition.y , HBRed.localPosition.z);
         }
     }
 
