@@ -77,7 +77,7 @@ public class Warplane : MonoBehaviour {
             {
                 Tangage();
             }
-            Prowl();
+            Yaw();
             RotateBack();
             ApplyGravity();
         }
@@ -111,7 +111,7 @@ public class Warplane : MonoBehaviour {
     /// about world up and rolls against the input, scaled by 1 - horizontalSoft, only while the
     /// bank is under 70 degrees.
     /// </summary>
-    private void Prowl()
+    private void Yaw()
     {
         if (horizontal != 0)
         {
