@@ -46,7 +46,7 @@ public class XMLNode: Hashtable
 				object o = node[children];
 				if( o is ArrayList)
 				{
-					list = (XMLNodeList) (o as ArrayList);
+					list = (XMLNodeList) o;
 					next = true;
 				}
 				else if (o is XMLNode)
